@@ -46,9 +46,9 @@ public class PlayerStats : MonoBehaviour
     /// Damage and minus each 3 stats, like Health, Hunger, Thrist
     /// </summary>
     /// <param name="damage">Magniture of damage for players health</param>
-    /// <param name="hunger">Hunger minus</param>
-    /// <param name="thirst">Thirst minus</param>
-    public void ReceiveDamage(float damage, float hunger, float thirst)
+    /// <param name="hunger">Hunger minus; a bite leaves it out</param>
+    /// <param name="thirst">Thirst minus; a bite leaves it out</param>
+    public void ReceiveDamage(float damage, float hunger = 0, float thirst = 0)
     {
         //minus 
         _currentHealth -= damage;

@@ -51,7 +51,7 @@ public class WhaleMovement : MonoBehaviour
     /// <summary>
     /// Контроллер анимации
     /// </summary>
-    private WhaleAnimationController _animationWhale;
+    private SharkAnimationController _animationWhale;
     /// <summary>
     /// Стейт машина
     /// </summary>
@@ -59,7 +59,7 @@ public class WhaleMovement : MonoBehaviour
     /// <summary>
     /// Контроллер звуков
     /// </summary>
-    private WhaleAudioController _whaleAudioController;
+    private SharkAudioController _whaleAudioController;
     private UI_Inventory _uiInventory;
     /// <summary>
     /// Атакует ли
@@ -103,9 +103,9 @@ public class WhaleMovement : MonoBehaviour
         // Stopping distance is half the capsule height plus 0.5; for a height of 3 that gives 0.5
         // + 1.5 = 2 units.
         _sharkLenght = 0.5f + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
-        _animationWhale = this.GetComponent<WhaleAnimationController>();
+        _animationWhale = this.GetComponent<SharkAnimationController>();
         _whaleStateMachine = this.GetComponent<WhaleStateMachine>();
-        _whaleAudioController = this.GetComponent<WhaleAudioController>();
+        _whaleAudioController = this.GetComponent<SharkAudioController>();
         _uiInventory = FindObjectOfType<UI_Inventory>();
     }
     private void OnEnable()

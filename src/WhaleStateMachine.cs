@@ -13,7 +13,7 @@ public class WhaleStateMachine : MonoBehaviour, IEnemy
     /// <summary>
     /// Аниматор
     /// </summary>
-    private WhaleAnimationController _whaleAnimationController;
+    private SharkAnimationController _whaleAnimationController;
     /// <summary>
     /// Движение
     /// </summary>
@@ -35,7 +35,7 @@ public class WhaleStateMachine : MonoBehaviour, IEnemy
     #region Методы базового класса
     private void Start()
     {
-        _whaleAnimationController = GetComponent<WhaleAnimationController>();
+        _whaleAnimationController = GetComponent<SharkAnimationController>();
         _whaleMovement = GetComponent<WhaleMovement>();
         _waterColliderController = FindObjectOfType<WaterColliderController>();
         _collider = GetComponent<Collider>();

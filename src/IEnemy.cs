@@ -1,0 +1,7 @@
+/// <summary>
+/// An enemy that GeneratorEnemies can bring back into the sea.
+/// </summary>
+public interface IEnemy
+{
+    void Respawn();
+}
