@@ -42,6 +42,7 @@ public class GameCanvas : MonoBehaviour
 		// Mute is the inverse of the toggle, and ToggleSeaSounds keeps the same rule.
 		seaSounds.mute = !toggleSeaSounds.isOn;
         _adsAfterCraft = false;
+        InitializePresent();
 	}
 
     void Update()
@@ -101,13 +102,12 @@ public class GameCanvas : MonoBehaviour
 		panelBackToMenu.SetActive(false);
 	}
 	
-    public void ButtonCraft()
+    public void ButtonCraft(int index)
     {
-        // Zeroing the local position before detaching leaves the item at craftPoint's spot. The
-        // item always comes from craftItems[0].
-        GameObject a = Instantiate(craftItems[0], craftPoint.transform);
+        // The item stays under craftPoint, following the player, until ButtonPlace detaches it.
+        GameObject a = Instantiate(craftItems[index], craftPoint.transform);
         a.transform.localPosition = Vector3.zero;
-        a.transform.parent = null;
+        StartCrafting();
     }
 
     public void ButtonPlace()

@@ -21,14 +21,12 @@ public class ItemGrower : MonoBehaviour
 
     IEnumerator GrowTimer()
     {
-        // Grows 0.2 per step from zero, ending at 1.2 after six steps, about 60 seconds with the
-        // default delay.
+        // Grows by _growCoeficient per step from zero until it passes full size.
         while (this.gameObject.transform.localScale.x <= 1)
         {
             Debug.Log("Growing");
             yield return new WaitForSeconds(_delay);
-            // The step is fixed at 0.2 and ignores _growCoeficient.
-            this.gameObject.transform.localScale += new Vector3(0.2f, 0.2f, 0.2f);
+            this.gameObject.transform.localScale += new Vector3(_growCoeficient, _growCoeficient, _growCoeficient);
             Debug.Log(this.gameObject.transform.localScale);
         }
         this.gameObject.GetComponent<UI_Item>().enabled = true;
