@@ -50,11 +50,8 @@ namespace UnityEngine
             return Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject gameObject = target as GameObject ?? ((Component)target).gameObject;
-            gameObject.dontDestroyOnLoad = true;
-        }
+        /// <summary>Keeps a game object when the next scene loads.</summary>
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).dontDestroyOnLoad = true;
     }
 
     public sealed class GameObject : Object
