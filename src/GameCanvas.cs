@@ -126,40 +126,40 @@ public class GameCanvas : MonoBehaviour
         else if(craftPoint.transform.GetChild(0).tag == "Chair")
         {
             height = 0.575f;
-            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(craftPoint.transform.GetChild(0).rotation.x, craftPoint.transform.GetChild(0).rotation.y, 180));
+            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(craftPoint.transform.GetChild(0).rotation.eulerAngles.x, craftPoint.transform.GetChild(0).rotation.eulerAngles.y, 180));
         }
         else if (craftPoint.transform.GetChild(0).tag == "Table")
         {
             height = 0.284f;
-            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(-90, craftPoint.transform.GetChild(0).rotation.y, craftPoint.transform.GetChild(0).rotation.z));
+            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(-90, craftPoint.transform.GetChild(0).rotation.eulerAngles.y, craftPoint.transform.GetChild(0).rotation.eulerAngles.z));
         }
         else if (craftPoint.transform.GetChild(0).tag == "Drawer")
         {
             height = 1.023f;
-            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.y, craftPoint.transform.GetChild(0).rotation.z));
+            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.eulerAngles.y, craftPoint.transform.GetChild(0).rotation.eulerAngles.z));
         }
         else if (craftPoint.transform.GetChild(0).tag == "Wardrobe")
         {
             height = 1.288f;
-            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.y, craftPoint.transform.GetChild(0).rotation.z));
+            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.eulerAngles.y, craftPoint.transform.GetChild(0).rotation.eulerAngles.z));
         }
         else if (craftPoint.transform.GetChild(0).tag == "Bed")
         {
             height = 0.825f;
-            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.y, craftPoint.transform.GetChild(0).rotation.z));
+            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.eulerAngles.y, craftPoint.transform.GetChild(0).rotation.eulerAngles.z));
             // Only Bed, Cooking Station, Water Cleaner and Pot set the ad flag.
             _adsAfterCraft = true;
         }
         else if (craftPoint.transform.GetChild(0).tag == "Cooking Station")
         {
             height = 0.77f;
-            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.y, craftPoint.transform.GetChild(0).rotation.z));
+            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.eulerAngles.y, craftPoint.transform.GetChild(0).rotation.eulerAngles.z));
             _adsAfterCraft = true;
         }
         else if (craftPoint.transform.GetChild(0).tag == "Water Cleaner")
         {
             height = 0.44f;
-            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(-90, craftPoint.transform.GetChild(0).rotation.y, craftPoint.transform.GetChild(0).rotation.z));
+            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(-90, craftPoint.transform.GetChild(0).rotation.eulerAngles.y, craftPoint.transform.GetChild(0).rotation.eulerAngles.z));
             _adsAfterCraft = true;
         }
         else if (craftPoint.transform.GetChild(0).tag == "Pot")
@@ -171,7 +171,7 @@ public class GameCanvas : MonoBehaviour
         else if (craftPoint.transform.GetChild(0).tag == "Second Floor")
         {
             height = 4.6f;
-            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.y, craftPoint.transform.GetChild(0).rotation.z));
+            craftPoint.transform.GetChild(0).rotation = Quaternion.Euler(new Vector3(0, craftPoint.transform.GetChild(0).rotation.eulerAngles.y, craftPoint.transform.GetChild(0).rotation.eulerAngles.z));
         }
         else
         {

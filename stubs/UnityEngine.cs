@@ -306,6 +306,20 @@ namespace UnityEngine
             return new Quaternion(axis.x * sin, axis.y * sin, axis.z * sin, MathF.Cos(half));
         }
 
+        /// <summary>The degrees that Euler takes to make this rotation, each from 0 to 360.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                float pitch = MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1f, 1f));
+                float yaw = MathF.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
+                float roll = MathF.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+                return new Vector3(Degrees(pitch), Degrees(yaw), Degrees(roll));
+            }
+        }
+
+        private static float Degrees(float radians) => (radians * 180f / MathF.PI + 360f) % 360f;
+
         /// <summary>Faces forward with the world's up kept up; a zero vector gives identity.</summary>
         public static Quaternion LookRotation(Vector3 forward)
         {

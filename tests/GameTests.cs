@@ -188,16 +188,21 @@ public class GameTests : HostTest
     [Fact]
     public void PlacingSetsHeightRotationAndTheAdByTag()
     {
-        GameObject Craft(int index)
+        GameObject Craft(int index, float yaw = 0)
         {
             Play("click GameCanvas.ButtonCraft " + index);
             GameObject item = Find("CraftPoint").transform.GetChild(0).gameObject;
+            // The player has turned, and the item under craftPoint with it.
+            item.transform.rotation = Quaternion.Euler(0, yaw, 0);
             Play("click GameCanvas.ButtonPlace");
             return item;
         }
-        GameObject chair = Craft(1), pot = Craft(8), shelf = Craft(10), crate = Craft(0);
+        GameObject chair = Craft(1, 90), table = Craft(2, 90), pot = Craft(8), shelf = Craft(10), crate = Craft(0);
         Assert.Equal(0.575f, chair.transform.position.y, 3);
-        Assert.Equal(-1f, chair.transform.right.x, 3);
+        // Both keep the yaw; the chair is turned over about z, the table stood up about x.
+        Assert.Equal(1f, chair.transform.right.z, 3);
+        Assert.Equal(-1f, table.transform.right.z, 3);
+        Assert.Equal(1f, table.transform.forward.y, 3);
         Assert.Equal(0.3f, pot.transform.position.y, 3);
         Assert.Equal(0.06f, shelf.transform.position.y, 3);
         Assert.Equal(1f, shelf.transform.right.x, 3);
