@@ -54,13 +54,16 @@ public class SpearAttack : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        // Any hit returns the spear at once, so it never rests where it lands.
+        // Any hit returns the spear at once, so it never rests where it lands, and the next press
+        // throws it again.
         ReturnSpear();
+        _isThrown = false;
     }
 
     private void OnCollisionEnter(Collision collision)
     {
         ReturnSpear();
+        _isThrown = false;
     }
 
     public void Throw()

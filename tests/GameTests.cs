@@ -98,9 +98,10 @@ public class GameTests : HostTest
         GameObject predator = ActivePredator();
         string kind = predator.name.ToLowerInvariant();
         string output = Play("move " + predator.name + " 0.8 0 12", "wait 0.3", "press MyButton", "press MyButton");
-        Assert.Contains("Sound: Spear plays spear throw", output);
+        // The first throw hits at once and the spear comes back, so the second press throws again.
+        Assert.Equal(2, Regex.Matches(output, "Sound: Spear plays spear throw").Count);
         Assert.Contains("Sound: " + predator.name + " plays " + kind + " hurt", output);
-        output = Play(Enumerable.Repeat("press MyButton", 30).ToArray());
+        output = Play(Enumerable.Repeat(new[] { "press MyButton", "wait 0.1" }, 20).SelectMany(steps => steps).ToArray());
         Assert.Contains("Sound: " + predator.name + " plays " + kind + " death", output);
         Assert.Contains(predator.name + " meat", Inventory);
         Assert.False(predator.GetComponent<Collider>().enabled);
