@@ -229,9 +229,10 @@ public class GameManager : MonoBehaviour
     IEnumerator AnimationShake()
     {
         //Шейкаем кнопки)
-        iTween.RotateBy(button60S.gameObject, iTween.Hash("easetype", iTween.EaseType.easeInOutBack, "speed", 50));
-        iTween.RotateBy(buttonRTSM.gameObject, iTween.Hash("easetype", iTween.EaseType.easeInOutBack, "speed", 50));
-        // A new rotation is started every second, whether or not the last one has finished.
+        iTween.RotateBy(button60S.gameObject, iTween.Hash("amount", new Vector3(0, 0, 1), "easetype", iTween.EaseType.easeInOutBack, "speed", 50));
+        iTween.RotateBy(buttonRTSM.gameObject, iTween.Hash("amount", new Vector3(0, 0, 1), "easetype", iTween.EaseType.easeInOutBack, "speed", 50));
+        // One whole turn, so the buttons end upright. A new rotation is started every second,
+        // whether or not the last one has finished.
         yield return new WaitForSeconds(1);
         StartCoroutine(AnimationShake());
     }

@@ -17,7 +17,8 @@ public class iTween
         return table;
     }
 
-    public static void RotateBy(GameObject target, Hashtable args) => Debug.Log("iTween: rotate " + target.name);
+    /// <summary>The amount is in whole turns about each axis.</summary>
+    public static void RotateBy(GameObject target, Hashtable args) => Debug.Log("iTween: rotate " + target.name + " by " + args["amount"]);
 
     public static void ShakeRotation(GameObject target, Vector3 amount, float time) => Debug.Log("iTween: shake " + target.name);
 }

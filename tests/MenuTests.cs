@@ -15,6 +15,7 @@ public class MenuTests : HostTest
         Assert.Contains("Flurry: event StarApp", output);
         Assert.Contains("Appodeal: show bottom banner", output);
         Assert.Contains("iTween: punch ButtonRate", output);
+        Assert.Contains("iTween: rotate Button60S by (0.00, 0.00, 1.00)", output);
     }
 
     [Fact]
