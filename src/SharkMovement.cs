@@ -68,6 +68,10 @@ public class SharkMovement : MonoBehaviour
     /// Максимальный размер коллайдера
     /// </summary>
     private float _sharkLenght;
+    /// <summary>
+    /// Health set in the inspector, given back on every enable
+    /// </summary>
+    private float _maxHealth;
     #endregion
     #region Публичные поля
     /// <summary>
@@ -96,6 +100,7 @@ public class SharkMovement : MonoBehaviour
         // Each Awake overwrites this static, so with several sharks Instance refers to whichever
         // one woke last.
         Instance = this;
+        _maxHealth = _health;
         // A separate target object is created here rather than a child, so moving the shark never
         // drags its own target along.
         _endPoint = new GameObject("ep").transform;
@@ -110,8 +115,8 @@ public class SharkMovement : MonoBehaviour
     private void OnEnable()
     {
         // Health is reset on every enable, so reactivating the object after death starts it again
-        // at 100.
-        _health = 100f;
+        // at the inspector's value.
+        _health = _maxHealth;
         Debug.Log("respawn");
     }
     /// <summary>

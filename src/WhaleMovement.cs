@@ -69,6 +69,10 @@ public class WhaleMovement : MonoBehaviour
     /// Максимальный размер коллайдера
     /// </summary>
     private float _sharkLenght;
+    /// <summary>
+    /// Health set in the inspector, given back on every enable
+    /// </summary>
+    private float _maxHealth;
     #endregion
     #region Публичные поля
     /// <summary>
@@ -97,6 +101,7 @@ public class WhaleMovement : MonoBehaviour
         // Each Awake overwrites this static, so with several whales Instance refers to whichever
         // one woke last.
         Instance = this;
+        _maxHealth = _health;
         // A separate target object is created here rather than a child, so moving the whale never
         // drags its own target along.
         _endPoint = new GameObject("ep1").transform;
@@ -111,8 +116,8 @@ public class WhaleMovement : MonoBehaviour
     private void OnEnable()
     {
         // Health is reset on every enable, so reactivating the object after death starts it again
-        // at 150.
-        _health = 150f;
+        // at the inspector's value.
+        _health = _maxHealth;
         Debug.Log("respawn");
     }
     /// <summary>
