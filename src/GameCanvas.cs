@@ -47,7 +47,8 @@ public class GameCanvas : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Q))
+        // Q places only while something is being crafted.
+        if (Input.GetKeyDown(KeyCode.Q) && craftPoint.transform.childCount > 0)
         {
             ButtonPlace();
         }
