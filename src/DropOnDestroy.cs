@@ -33,11 +33,11 @@ public class DropOnDestroy : MonoBehaviour
     }
 
     /// <summary>
-    /// Loot is given whenever the object is destroyed, which includes unloading the scene, not only
-    /// breaking it with the axe.
+    /// Loot is given when the object is broken, not when its scene unloads.
     /// </summary>
     private void OnDestroy()
     {
+        if (!gameObject.scene.isLoaded) return;
         Debug.Log("Palm Destroyed");
         for (int i = 0; i < _loot.Length; i++)
         {

@@ -21,6 +21,9 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
         private static bool _building;
 
+        /// <summary>True while the old scene's objects are destroyed for a load.</summary>
+        internal static bool Unloading;
+
         /// <summary>The objects of the loaded scenes, in the order they were made.</summary>
         public static IReadOnlyList<GameObject> SceneObjects => Objects;
 
@@ -176,7 +179,9 @@ namespace UnityEngine
         /// <summary>Destroys the scene's objects but the kept ones, builds the next scene, then wakes it.</summary>
         private static void Load(int buildIndex)
         {
+            Unloading = true;
             foreach (GameObject root in Objects.Where(o => o.transform.parent == null && !o.dontDestroyOnLoad).ToList()) DestroyNow(root);
+            Unloading = false;
             int first = Objects.Count;
             _building = true;
             SceneManager.Builders[buildIndex]();
@@ -377,6 +382,14 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
+    /// <summary>The scene of an object: it is no longer loaded while its objects are destroyed for the next.</summary>
+    public struct Scene
+    {
+        internal Scene(bool isLoaded) => this.isLoaded = isLoaded;
+
+        public bool isLoaded { get; }
+    }
+
     public static class SceneManager
     {
         internal static readonly Dictionary<int, Action> Builders = new Dictionary<int, Action>();

@@ -74,6 +74,8 @@ namespace UnityEngine
 
         public bool activeSelf { get; internal set; } = true;
 
+        public SceneManagement.Scene scene => new SceneManagement.Scene(!Engine.Unloading);
+
         public bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         /// <summary>Activates or deactivates the object; its scripts get OnEnable or OnDisable.</summary>
