@@ -85,7 +85,7 @@ public class GameTests : HostTest
         Play("move Plank(Clone) 0 -0.04 5", "wait 0.5", "move Plank(Clone) 10 -0.04 4.5", "wait 0.5");
         Assert.Equal(4, Items().Count);
         Assert.Equal("Plank x1", Inventory);
-        Assert.Equal(z - 1, drifting.transform.position.z, 3);
+        Assert.Equal(z - 1, drifting.transform.position.z, 0.001f);
         Play("move Plank(Clone) 20 -0.04 -43.5", "wait 0.2");
         Assert.Equal(4, Items().Count);
         Assert.InRange(Find("Plank(Clone)").transform.position.z, 24.8f, 35f);
