@@ -106,8 +106,8 @@ public class GameCanvas : MonoBehaviour
     public void ButtonCraft(int index)
     {
         // The item stays under craftPoint, following the player, until ButtonPlace detaches it.
-        GameObject a = Instantiate(craftItems[index], craftPoint.transform);
-        a.transform.localPosition = Vector3.zero;
+        GameObject craftItem = Instantiate(craftItems[index], craftPoint.transform);
+        craftItem.transform.localPosition = Vector3.zero;
         StartCrafting();
     }
 
