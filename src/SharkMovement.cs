@@ -67,7 +67,7 @@ public class SharkMovement : MonoBehaviour
     /// <summary>
     /// Максимальный размер коллайдера
     /// </summary>
-    private float _sharkLenght;
+    private float _sharkLength;
     /// <summary>
     /// Health set in the inspector, given back on every enable
     /// </summary>
@@ -106,7 +106,7 @@ public class SharkMovement : MonoBehaviour
         _endPoint = new GameObject("ep").transform;
         // Stopping distance is half the capsule height plus 0.5; for a height of 3 that gives 0.5
         // + 1.5 = 2 units.
-        _sharkLenght = 0.5f + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
+        _sharkLength = 0.5f + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
         _animationShark = this.GetComponent<SharkAnimationController>();
         _sharkStateMachine = this.GetComponent<SharkStateMachine>();
         _sharkAudioController = this.GetComponent<SharkAudioController>();
@@ -159,7 +159,7 @@ public class SharkMovement : MonoBehaviour
         _newDir = Vector3.RotateTowards(this.transform.forward, _targetDir, _step, 0f);
         this.transform.rotation = Quaternion.LookRotation(_newDir);
         //находится ли слишком близко к цели
-        if (_isAttack && Vector3.Distance(this.transform.position, _endPoint.position) <= _sharkLenght)
+        if (_isAttack && Vector3.Distance(this.transform.position, _endPoint.position) <= _sharkLength)
         {
             // While attacking, the shark stops once it is within its length of the target but
             // still turns to face it.
@@ -185,9 +185,9 @@ public class SharkMovement : MonoBehaviour
     public void AttackPlayer(GameObject player)
     {
         _isAttack = true;
-        float disatnce = Vector3.Distance(this.transform.position, player.transform.position);
+        float distance = Vector3.Distance(this.transform.position, player.transform.position);
         // Bites only when within stopping distance plus 0.1; for a stop of 2 that means 2.1 units.
-        if (disatnce <= _sharkLenght + AttackRangeError)//атакуем если дистанция атаки рядом
+        if (distance <= _sharkLength + AttackRangeError)//атакуем если дистанция атаки рядом
         {
             _animationShark.Attack();
             // Damage is applied on every call that is in range, so the damage rate follows how

@@ -68,7 +68,7 @@ public class WhaleMovement : MonoBehaviour
     /// <summary>
     /// Максимальный размер коллайдера
     /// </summary>
-    private float _sharkLenght;
+    private float _whaleLength;
     /// <summary>
     /// Health set in the inspector, given back on every enable
     /// </summary>
@@ -107,7 +107,7 @@ public class WhaleMovement : MonoBehaviour
         _endPoint = new GameObject("ep1").transform;
         // Stopping distance is half the capsule height plus 0.5; for a height of 3 that gives 0.5
         // + 1.5 = 2 units.
-        _sharkLenght = 0.5f + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
+        _whaleLength = 0.5f + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
         _animationWhale = this.GetComponent<SharkAnimationController>();
         _whaleStateMachine = this.GetComponent<WhaleStateMachine>();
         _whaleAudioController = this.GetComponent<SharkAudioController>();
@@ -160,7 +160,7 @@ public class WhaleMovement : MonoBehaviour
         _newDir = Vector3.RotateTowards(this.transform.forward, _targetDir, _step, 0f);
         this.transform.rotation = Quaternion.LookRotation(_newDir);
         //находится ли слишком близко к цели
-        if (_isAttack && Vector3.Distance(this.transform.position, _endPoint.position) <= _sharkLenght)
+        if (_isAttack && Vector3.Distance(this.transform.position, _endPoint.position) <= _whaleLength)
         {
             // While attacking, the whale stops once it is within its length of the target but
             // still turns to face it, so it holds position in front of the player.
@@ -187,10 +187,10 @@ public class WhaleMovement : MonoBehaviour
     {
         // This flag stays set until RandomPointGenerator clears it.
         _isAttack = true;
-        float disatnce = Vector3.Distance(this.transform.position, player.transform.position);
+        float distance = Vector3.Distance(this.transform.position, player.transform.position);
         // Bites only when within stopping distance plus 0.1; for a stop of 2 that means 2.1 units,
         // otherwise the swim animation plays.
-        if (disatnce <= _sharkLenght + AttackRangeError)//атакуем если дистанция атаки рядом
+        if (distance <= _whaleLength + AttackRangeError)//атакуем если дистанция атаки рядом
         {
             _animationWhale.Attack();
             // Damage is applied on every call that is in range, so the damage rate follows how
