@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
-/// <summary>The game's jobs, played from the menu into the game scene, and the rules they rest on.</summary>
+/// <summary>The game as the player plays it, from the menu into the game scene, and the rules it rests on.</summary>
 public class GameTests : HostTest
 {
     public GameTests() => EnterGame();

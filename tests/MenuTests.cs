@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The menu's jobs, from the start of the app.</summary>
+/// <summary>The menu as the player uses it, from the start of the app.</summary>
 public class MenuTests : HostTest
 {
     [Fact]
