@@ -18,7 +18,7 @@ public class SharkMovement : MonoBehaviour
 
     #region Константы
     /// <summary>
-    /// Погрешность доступного расстояния (ничего)
+    /// Погрешность доступного расстояния
     /// </summary>
     public const float UsableError = 0.5f;
     /// <summary>
@@ -106,7 +106,7 @@ public class SharkMovement : MonoBehaviour
         _endPoint = new GameObject("ep").transform;
         // Stopping distance is half the capsule height plus 0.5; for a height of 3 that gives 0.5
         // + 1.5 = 2 units.
-        _sharkLength = 0.5f + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
+        _sharkLength = UsableError + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
         _animationShark = this.GetComponent<SharkAnimationController>();
         _sharkStateMachine = this.GetComponent<SharkStateMachine>();
         _sharkAudioController = this.GetComponent<SharkAudioController>();

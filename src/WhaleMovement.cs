@@ -19,7 +19,7 @@ public class WhaleMovement : MonoBehaviour
 
     #region Константы
     /// <summary>
-    /// Погрешность доступного расстояния (ничего)
+    /// Погрешность доступного расстояния
     /// </summary>
     public const float UsableError = 0.5f;
     /// <summary>
@@ -107,7 +107,7 @@ public class WhaleMovement : MonoBehaviour
         _endPoint = new GameObject("ep1").transform;
         // Stopping distance is half the capsule height plus 0.5; for a height of 3 that gives 0.5
         // + 1.5 = 2 units.
-        _whaleLength = 0.5f + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
+        _whaleLength = UsableError + this.GetComponent<CapsuleCollider>().height / 2;//размер коллайдера
         _animationWhale = this.GetComponent<SharkAnimationController>();
         _whaleStateMachine = this.GetComponent<WhaleStateMachine>();
         _whaleAudioController = this.GetComponent<SharkAudioController>();
